@@ -29,7 +29,6 @@ namespace SendCardManager.Tests
         {
             Write(0x02000000u, 0x11);
             Write(0x020000FFu, 0x22);
-            Write(0x02000100u, 0x33);
 
             byte[] area = new SenderParms().ReadSender0200(proxy, Port);
 
