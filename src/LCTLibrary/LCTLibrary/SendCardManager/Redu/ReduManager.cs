@@ -114,10 +114,9 @@ namespace SendCardManager.Redu
 
         }
 
-        private UInt32 GetMasterAddr(int portIndex)
+        private uint GetMasterAddr(int portIndex)
         {
-            uint _masterAddr = 0x02000018u; //回送设置起始地址	
-            uint masterAddr = _masterAddr;
+            uint masterAddr = 0x02000018u; //回送设置起始地址	
             if (portIndex >= 16)
             {
                 masterAddr = 0x02010040u;
@@ -134,7 +133,6 @@ namespace SendCardManager.Redu
             switch (portIndex)
             {
                 case 0:
-                    masterAddr = masterAddr;
                     break;//回送设置起始地址	
                 case 1:
                     masterAddr += 1;
@@ -146,7 +144,6 @@ namespace SendCardManager.Redu
                     masterAddr += 3;
                     break;
                 case 4:
-                    masterAddr = masterAddr;
                     break;//回送设置起始地址	
                 case 5:
                     masterAddr += 1;
@@ -158,7 +155,6 @@ namespace SendCardManager.Redu
                     masterAddr += 3;
                     break;
                 case 8:
-                    masterAddr = masterAddr;
                     break;//回送设置起始地址	
                 case 9:
                     masterAddr += 1;
