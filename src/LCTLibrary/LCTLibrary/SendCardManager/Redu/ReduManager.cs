@@ -23,9 +23,9 @@ namespace SendCardManager.Redu
         /// <returns></returns>
         public bool SetALLPortReduState(ILCTServerBaseProxy serverProxy, string selectedPortName,int PortCount, bool isMaster = true)
         {
-            byte[] layer = new byte[1];
-            layer[0] = (isMaster == true ? (byte)0 : (byte)0x80);
-            ScanBoardPositionNew posion = new ScanBoardPositionNew
+            byte[] reduState = new byte[1];
+            reduState[0] = (isMaster ? (byte)0 : (byte)0x80);
+            ScanBoardPositionNew position = new ScanBoardPositionNew
             {
                 SelectedPortName = selectedPortName,
                 SenderIndex = 0xFF,
@@ -36,8 +36,8 @@ namespace SendCardManager.Redu
             for (int i = 0; i < PortCount; i++)
             {
 
-                if (TGDataManager.MarsDataSend.SendCommandBySender(serverProxy, posion,
-                 GetMasterAddr(i),string.Empty, layer) == false)
+                if (TGDataManager.MarsDataSend.SendCommandBySender(serverProxy, position,
+                 GetMasterAddr(i),string.Empty, reduState) == false)
                 {
                     return false;
                 }
@@ -55,14 +55,14 @@ namespace SendCardManager.Redu
         public List<SenderRedundancyInfo> GetSenderReduInfoList(ILCTServerBaseProxy serverProxy, string selectedPortName)
         {
             List<SenderRedundancyInfo> nowReduInfoList = new List<SenderRedundancyInfo>();
-            ScanBoardPositionNew posion = new ScanBoardPositionNew
+            ScanBoardPositionNew position = new ScanBoardPositionNew
             {
                 SelectedPortName = selectedPortName,
                 SenderIndex = 0,
                 PortIndex = 0,
                 ScanBdIndex = 0
             };
-            byte[] view = TGDataManager.MarsDataSend.ReceiveCommandBySender(serverProxy, posion,
+            byte[] view = TGDataManager.MarsDataSend.ReceiveCommandBySender(serverProxy, position,
                 0x05065000u, "", 256);
             if ((view == null) || (view.Length < 256))
             {
@@ -77,18 +77,18 @@ namespace SendCardManager.Redu
                 return nowReduInfoList;
             }
 
-            int InfoLen = (ushort)((view[9] << 8) + view[8]);
+            int infoLen = (view[9] << 8) + view[8];
 
-            byte[] needReceiveArray = new byte[InfoLen + 10];
+            byte[] needReceiveArray = new byte[infoLen + 10];
 
-            if (InfoLen + 10 <= 256)
+            if (infoLen + 10 <= 256)
             {
                 Array.Copy(view, 0, needReceiveArray, 0, needReceiveArray.Length);
             }
             else
             {
-                byte[] recLeftArr = TGDataManager.MarsDataSend.ReceiveCommandBySender(serverProxy, posion,
-               0x05065000u + 256, "", InfoLen + 10 - 256);
+                byte[] recLeftArr = TGDataManager.MarsDataSend.ReceiveCommandBySender(serverProxy, position,
+               0x05065000u + 256, "", infoLen + 10 - 256);
                 if ((recLeftArr == null) || (recLeftArr.Length < needReceiveArray.Length - view.Length))
                 {
                     return nowReduInfoList;
@@ -102,7 +102,7 @@ namespace SendCardManager.Redu
             ushort reduCheckKey;
             List<SenderRedundancyInfo> reduInfoList = new List<SenderRedundancyInfo>();
             bool getInfoFlag = SoftWareSpaceAnalyser.ArrayToSenderRedundanceInfo(needReceiveArray, ref reduInfoList, out reduCheckKey);
-            if (getInfoFlag == true)
+            if (getInfoFlag)
             {
                 return reduInfoList;
             }
