@@ -49,9 +49,9 @@ namespace SendCardManager.LowDelay
             ScanBoardPositionNew scanBdPosition = new ScanBoardPositionNew
             {
                 SelectedPortName = selectedPortName,
-                SenderIndex = 0xFF,
-                PortIndex = 0xFF,
-                ScanBdIndex = 0xFFFF
+                SenderIndex = (int)TGDataManager.SendSystemAddress.SENDER_BROADCAST_ADDRESS,
+                PortIndex = (int)TGDataManager.SendSystemAddress.PORT_BROADCAST_ADDRESS,
+                ScanBdIndex = (int)TGDataManager.SendSystemAddress.SCANBOARD_BROADCAST_ADDRESS
             };
 
             return TGDataManager.MarsDataSend.SendCommandBySender(serverProxy, scanBdPosition,

@@ -28,7 +28,7 @@ namespace SendCardManager.Redu
             ScanBoardPositionNew position = new ScanBoardPositionNew
             {
                 SelectedPortName = selectedPortName,
-                SenderIndex = 0xFF,
+                SenderIndex = (int)TGDataManager.SendSystemAddress.SENDER_BROADCAST_ADDRESS,
                 PortIndex = 0,
                 ScanBdIndex = 0
             };
