@@ -1,6 +1,5 @@
 using LCT.Utils.Models;
 using LCT.DataManager;
-using Nova.LCT.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
 
 namespace SendCardManager.LowDelay
 {
@@ -37,7 +36,7 @@ namespace SendCardManager.LowDelay
             }
         }
 
-              /// <summary>
+        /// <summary>
         /// 发送低延时
         /// </summary>
         /// <param name="serverProxy">The server proxy.</param>

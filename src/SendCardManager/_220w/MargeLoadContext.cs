@@ -1,10 +1,7 @@
 using LCT.DataManager;
-using LCT.Utils;
 using LCT.Utils.Models;
 using Nova.LCT.Message.Client;
-using System;
 using LCT.Global;
-using Nova.LCT.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
 using Nova.LCT.GigabitSystem.Log;
 
 namespace SendCardManager._220w

@@ -1,6 +1,5 @@
 using LCT.Utils.Models;
 using LCT.DataManager;
-using Nova.LCT.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
 using Nova.LCT.Message.Client;
 
 namespace SendCardManager

@@ -1,8 +1,3 @@
-using LCT.Utils.Models;
-using LCT.DataManager;
-using Nova.LCT.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
-using Nova.LCT.Message.Client;
-
 namespace SendCardManager.Mode
 {
     public enum VideoSource3D

@@ -1,4 +1,3 @@
-using Nova.LCT.GigabitSystem.HWConfigAccessor.Accessors.CommonInfoAccessor;
 using LCT.Utils.Models;
 using LCT.DataManager;
 
